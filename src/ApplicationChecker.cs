@@ -24,6 +24,7 @@ namespace PriviRex
             // check.
             isRunning = true;
             Thread thread = new Thread(CheckApplication);
+            thread.IsBackground = true;
             thread.Start();
         }
 

@@ -1521,7 +1521,7 @@ namespace PriviRex
 
         private void button1_Click(object sender, EventArgs e)
         {
-            PrinterSetupPage f1 = new PrinterSetupPage();
+            BluetoothPage f1 = new BluetoothPage();
             f1.Show();
         }
 
