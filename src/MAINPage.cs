@@ -1258,16 +1258,20 @@ namespace PriviRex
             listBox1.Items.Add(item);
         }
         /// <summary>
-        /// The settings object is local and is not used after this; the only lasting effect is
-        /// disabling Next.
+        /// Prints the test page of PrintDocument_PrintPage on the newly installed printer, then
+        /// disables Next.
         /// </summary>
         private void PrintMethod(string PrinterName_toPrint)
         {
 
+            InstalledPrinterName = PrinterName_toPrint;
             var printerSettings = new PrinterSettings
             {
                 PrinterName = PrinterName_toPrint
             };
+            PrintDocument printDocument = new PrintDocument { PrinterSettings = printerSettings };
+            printDocument.PrintPage += PrintDocument_PrintPage;
+            printDocument.Print();
             Nextbutton.Enabled = false;
         }
         /// <summary>
