@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -31,7 +32,8 @@ namespace PriviRex.Tests
             Messages.Clear();
             BeforeClose = null;
             Exception error = null;
-            var thread = new Thread(() =>
+            var done = new ManualResetEventSlim();
+            Work.Add(() =>
             {
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += CloseMessageBoxes;
@@ -49,14 +51,35 @@ namespace PriviRex.Tests
                 {
                     form.Dispose();
                 }
+                done.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+            done.Wait();
             if (error != null)
             {
                 throw new Exception(error.Message, error);
             }
+        }
+
+        /// <summary>
+        /// One UI thread for all tests: Mono's Windows Forms posts await continuations to the first
+        /// UI thread only.
+        /// </summary>
+        private static readonly BlockingCollection<Action> Work = StartUiThread();
+
+        private static BlockingCollection<Action> StartUiThread()
+        {
+            var work = new BlockingCollection<Action>();
+            var thread = new Thread(() =>
+            {
+                foreach (Action action in work.GetConsumingEnumerable())
+                {
+                    action();
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return work;
         }
 
         private static readonly HashSet<Form> closed = new HashSet<Form>();
