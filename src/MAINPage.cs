@@ -1265,6 +1265,8 @@ namespace PriviRex
         {
 
             InstalledPrinterName = PrinterName_toPrint;
+            // Mono keeps the printer list it read first; reading it again finds the new printer.
+            PrinterSettings.StringCollection installedPrinters = PrinterSettings.InstalledPrinters;
             var printerSettings = new PrinterSettings
             {
                 PrinterName = PrinterName_toPrint
