@@ -187,10 +187,10 @@ namespace PriviRex
                 }
                 else
                 {
-                    // Besides deciding whether the dot is kept, a dot here always moves focus to
-                    // the next box.
+                    // Besides deciding whether the dot is kept, a dot moves focus to the next box
+                    // unless this box is empty, as it is right after three digits moved on.
                     e.Handled = ((selectionStart1 > dotIndex1) || (!(selectionEnd1 > dotIndex1)));
-                    tx2.Focus();
+                    if (tx1.Text != "") tx2.Focus();
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace PriviRex
                 else
                 {
                     e.Handled = ((selectionStart3 > dotIndex3) || (!(selectionEnd3 > dotIndex3)));
-                    tx4.Focus();
+                    if (tx3.Text != "") tx4.Focus();
                 }
             }
 
@@ -312,7 +312,7 @@ namespace PriviRex
                 {
                     e.Handled = ((selectionStart4 > dotIndex4) || (!(selectionEnd4 > dotIndex4)));
                     // A dot in the last box wraps focus back to tx1.
-                    tx1.Focus();
+                    if (tx4.Text != "") tx1.Focus();
                 }
             }
 
@@ -361,7 +361,7 @@ namespace PriviRex
                 else
                 {
                     e.Handled = ((selectionStart2 > dotIndex2) || (!(selectionEnd2 > dotIndex2)));
-                    tx3.Focus();
+                    if (tx2.Text != "") tx3.Focus();
                 }
             }
         }
