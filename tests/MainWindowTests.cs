@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -68,6 +71,104 @@ namespace PriviRex.Tests
                 Assert.Equal(new[] { "First Select Product Name" }, Ui.Messages);
                 Assert.Empty(page.Get<TreeView>("Modelnamelist_i").Nodes);
             });
+        }
+    
+
+        [Fact]
+        public void SetupExistingInstalledPrinterLocksAndClearsThenUnlocks()
+        {
+            Ui.Run(() =>
+            {
+                MAINPage page = Ui.Main("Calsavel", "Ethernet");
+                page.Select("Calsavel Premium");
+                CheckBox existing = page.Get<CheckBox>("checkBox1");
+                existing.Checked = true;
+                Assert.True(page.Get<Button>("PrinterSetup_Button").Enabled);
+                Assert.False(page.Get<Button>("Nextbutton").Enabled);
+                Assert.False(page.Get<ComboBox>("ProductName_Select").Enabled || page.Get<ComboBox>("InterfaceType_Select").Enabled);
+                Assert.Empty(page.Get<TreeView>("Modelnamelist_i").Nodes);
+                Assert.Empty(page.Lines());
+                Assert.Empty(page.Get<Panel>("panel1").Controls);
+
+                existing.Checked = false;
+                Assert.False(page.Get<Button>("PrinterSetup_Button").Enabled);
+                Assert.True(page.Get<ComboBox>("ProductName_Select").Enabled && page.Get<ComboBox>("InterfaceType_Select").Enabled);
+            });
+        }
+
+        [Fact]
+        public void PrinterTestDemoIsClosedWhileTheProgramRuns()
+        {
+            string demo = Path.Combine(Path.GetTempPath(), "PrinterTestDemo");
+            File.Copy("/bin/sleep", demo, true);
+            Ui.Run(() =>
+            {
+                Ui.Main();
+                Process process = Process.Start(demo, "60");
+                Ui.Until(() => process.HasExited, 15);
+            });
+        }
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref ClientMessage message);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XCloseDisplay(IntPtr display);
+
+        [StructLayout(LayoutKind.Sequential, Size = 192)]
+        private struct ClientMessage
+        {
+            public int Type;
+            public IntPtr Serial;
+            public int SendEvent;
+            public IntPtr Display;
+            public IntPtr Window;
+            public IntPtr MessageType;
+            public int Format;
+            public IntPtr Data0, Data1, Data2, Data3, Data4;
+        }
+
+        [Fact]
+        public void ClosingTheWindowEndsTheProgram()
+        {
+            Process app = null;
+            string program = new Uri(typeof(MAINPage).Assembly.CodeBase).LocalPath;
+            Ui.Run(() => app = Process.Start(new ProcessStartInfo("mono", "\"" + program + "\"") { UseShellExecute = false }));
+            try
+            {
+                var search = Process.Start(new ProcessStartInfo("xdotool", "search --sync --name \"^PelreLor PrinterSetup Utility$\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                if (!search.WaitForExit(30000))
+                {
+                    search.Kill();
+                }
+                string window = search.StandardOutput.ReadLine();
+                // What a window manager's close box sends: WM_PROTOCOLS with WM_DELETE_WINDOW.
+                IntPtr display = XOpenDisplay(null);
+                var close = new ClientMessage
+                {
+                    Type = 33,
+                    Window = (IntPtr)long.Parse(window),
+                    MessageType = XInternAtom(display, "WM_PROTOCOLS", false),
+                    Format = 32,
+                    Data0 = XInternAtom(display, "WM_DELETE_WINDOW", false),
+                };
+                XSendEvent(display, close.Window, false, IntPtr.Zero, ref close);
+                XCloseDisplay(display);
+                Assert.True(app.WaitForExit(20000));
+            }
+            finally
+            {
+                if (!app.HasExited)
+                {
+                    app.Kill();
+                }
+            }
         }
     }
 }
