@@ -29,6 +29,7 @@ namespace PriviRex.Tests
             });
             Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", file);
             Dispose();
+            Ui.InstallDriver();
         }
 
         public void Dispose()

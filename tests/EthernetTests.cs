@@ -40,6 +40,7 @@ namespace PriviRex.Tests
         [Fact]
         public void OctetBoxesTakeDigitsMoveOnAfterThreeAndClearAbove255()
         {
+            Ui.InstallDriver();
             Ui.Run(() =>
             {
                 EthernetPage page = Page(Ui.Main("Calsavel", "Ethernet"));
@@ -58,6 +59,7 @@ namespace PriviRex.Tests
             string ports = Path.Combine(Ui.Machine, "tcpip-ports.txt");
             File.Delete(ports);
             Print.ClearPort("127.0.0.1");
+            Ui.InstallDriver();
             Ui.Run(() =>
             {
                 MAINPage main = Ui.Main("Calsavel", "Ethernet");

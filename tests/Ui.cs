@@ -20,6 +20,7 @@ namespace PriviRex.Tests
     static class Ui
     {
         public static readonly string Machine = Environment.GetEnvironmentVariable("PRIVIREX_MACHINE") ?? "/var/lib/privirex";
+        public static readonly string DriverFolder = Path.Combine(Machine, "C:", "POS Printer Driver V11.2.0.0");
         public static readonly List<string> Messages = new List<string>();
         /// <summary>Called with a message box's text before the box is closed.</summary>
         public static Action<string> BeforeClose;
@@ -96,6 +97,20 @@ namespace PriviRex.Tests
                     Messages.Add(message);
                     form.Close();
                 }
+            }
+        }
+
+        /// <summary>Installs the driver package through the program unless it is there.</summary>
+        public static void InstallDriver()
+        {
+            if (!Directory.Exists(DriverFolder))
+            {
+                Run(() =>
+                {
+                    MAINPage page = Main("Sampann", "USB");
+                    page.Select("Sampann 1200");
+                    page.Get<Button>("Install_button").PerformClick();
+                });
             }
         }
 

@@ -8,7 +8,6 @@ namespace PriviRex.Tests
 {
     public class UsbTests
     {
-        private static readonly string DriverFolder = Path.Combine(Ui.Machine, "C:", "POS Printer Driver V11.2.0.0");
 
         /// <summary>Attaches a VID_0416&amp;PID_5011 printer on USB001 through the WMI stand-in's file, or none.</summary>
         internal static void Attach(bool printer)
@@ -22,25 +21,12 @@ namespace PriviRex.Tests
             Environment.SetEnvironmentVariable("WMI_INSTANCES", file);
         }
 
-        internal static void InstallDriver()
-        {
-            if (!Directory.Exists(DriverFolder))
-            {
-                Ui.Run(() =>
-                {
-                    MAINPage page = Ui.Main("Sampann", "USB");
-                    page.Select("Sampann 1200");
-                    page.Get<Button>("Install_button").PerformClick();
-                });
-            }
-        }
-
         [Fact]
         public void ModelWithoutTheDriverFolderOffersDriverInstall()
         {
-            if (Directory.Exists(DriverFolder))
+            if (Directory.Exists(Ui.DriverFolder))
             {
-                Directory.Delete(DriverFolder, true);
+                Directory.Delete(Ui.DriverFolder, true);
             }
             Ui.Run(() =>
             {
@@ -57,9 +43,9 @@ namespace PriviRex.Tests
         [Fact]
         public void DriverInstallRunsTheInstallerAndAddsBothInfFiles()
         {
-            if (Directory.Exists(DriverFolder))
+            if (Directory.Exists(Ui.DriverFolder))
             {
-                Directory.Delete(DriverFolder, true);
+                Directory.Delete(Ui.DriverFolder, true);
             }
             File.Delete("/Windows/inf/pos58.inf");
             File.Delete("/Windows/inf/pos80.inf");
@@ -70,7 +56,7 @@ namespace PriviRex.Tests
                 page.Select("Sampann 1200");
                 page.Get<Button>("Install_button").PerformClick();
                 Assert.Equal("Printer Driver installed successfully.", Ui.Messages[0]);
-                Assert.True(File.Exists(Path.Combine(DriverFolder, "pos58.inf")));
+                Assert.True(File.Exists(Path.Combine(Ui.DriverFolder, "pos58.inf")));
                 Assert.Contains("USBPort: USB001", page.Lines());
                 Ui.Until(() => File.Exists("/Windows/inf/pos58.inf") && File.Exists("/Windows/inf/pos80.inf"), 10);
             });
@@ -79,7 +65,7 @@ namespace PriviRex.Tests
         [Fact]
         public void AttachedPrinterShowsItsPortNameAndDriver()
         {
-            InstallDriver();
+            Ui.InstallDriver();
             Attach(true);
             Ui.Run(() =>
             {
@@ -100,7 +86,7 @@ namespace PriviRex.Tests
         [Fact]
         public void NoAttachedPrinterWarnsPrinterNotDetected()
         {
-            InstallDriver();
+            Ui.InstallDriver();
             Attach(false);
             Ui.Run(() =>
             {
@@ -115,7 +101,7 @@ namespace PriviRex.Tests
         [Fact]
         public void PrinterInstallAddsTheQueueOnTheUsbPortAndPrintsTheTestPage()
         {
-            InstallDriver();
+            Ui.InstallDriver();
             Attach(true);
             Print.ClearPort("USB001");
             Ui.Run(() =>
