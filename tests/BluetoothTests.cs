@@ -59,7 +59,7 @@ namespace PriviRex.Tests
             list.Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
         }
 
-        private static void Pair(MAINPage page, BLuetooth panel, string name)
+        private static void Pair(BLuetooth panel, string name)
         {
             Choose(panel.MyListView, name);
             panel.Get<Button>("Pair_button").PerformClick();
@@ -96,7 +96,7 @@ namespace PriviRex.Tests
                 Assert.Equal("Printer Not Paired", page.Lines()[0]);
                 Assert.False(page.Get<Button>("Nextbutton").Enabled);
 
-                Pair(page, panel, "BTP-80X");
+                Pair(panel, "BTP-80X");
                 Assert.Equal(new[] { "Please check system notification" }, Ui.Messages);
                 Assert.Equal(new[] { "Paired", "DriverName :POS-80 11.2.0.0", "MacAddress: " + Printer, "Model Name :Calsavel Premium_BT", "COM Port : COM3" }, page.Lines());
                 Assert.True(page.Get<Button>("Nextbutton").Enabled);
@@ -115,7 +115,7 @@ namespace PriviRex.Tests
             {
                 MAINPage page = Ui.Main("Calsavel", "Bluetooth");
                 BLuetooth panel = Panel(page, "Calsavel Premium");
-                Pair(page, panel, "BTp-58");
+                Pair(panel, "BTp-58");
                 Assert.Equal("Printer Not Paired", page.Lines()[0]);
                 Assert.Null(Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\DeviceClasses\{00f40965-e89d-4487-9890-87c3abb211f4}\" + OtherPin));
             });
@@ -132,9 +132,9 @@ namespace PriviRex.Tests
                 Click(page, "Nextbutton_Click");
                 Assert.Equal(new[] { "Please Enter Valid Device Name" }, Ui.Messages);
 
-                Pair(page, panel, "BTP-80X");
+                Pair(panel, "BTP-80X");
                 Ui.Messages.Clear();
-                Ui.BeforeClose = m => Print.WaitForQueue("Calsavel Premium_BT");
+                Ui.BeforeClose = () => Print.WaitForQueue("Calsavel Premium_BT");
                 page.Get<Button>("Nextbutton").PerformClick();
                 Assert.Equal(new[] { "Printer successfully Installed and Configured" }, Ui.Messages);
             });
@@ -175,7 +175,7 @@ namespace PriviRex.Tests
                 {
                     setup.Get<RadioButton>(radio).Checked = true;
                     setup.Get<TextBox>("DeviceName").Text = "Till " + radio;
-                    Ui.BeforeClose = m => Print.WaitForQueue("Till " + radio);
+                    Ui.BeforeClose = () => Print.WaitForQueue("Till " + radio);
                     setup.Get<Button>("Setbutton").PerformClick();
                     Print.AssertQueue("Till " + radio, "COM3:", driver);
                 }

@@ -13,7 +13,7 @@ using Xunit;
 namespace PriviRex.Tests
 {
     /// <summary>
-    /// Runs a test on a UI thread of its own, in the stand-in machine's folder that
+    /// Runs each test on the tests' one UI thread, in the stand-in machine's folder that
     /// stubs/windows/setup.sh lays out, closing each message box the program shows and keeping
     /// its text.
     /// </summary>
@@ -22,8 +22,8 @@ namespace PriviRex.Tests
         public static readonly string Machine = Environment.GetEnvironmentVariable("PRIVIREX_MACHINE") ?? "/var/lib/privirex";
         public static readonly string DriverFolder = Path.Combine(Machine, "C:", "POS Printer Driver V11.2.0.0");
         public static readonly List<string> Messages = new List<string>();
-        /// <summary>Called with a message box's text before the box is closed.</summary>
-        public static Action<string> BeforeClose;
+        /// <summary>Called before a message box is closed.</summary>
+        public static Action BeforeClose;
 
         public static void Run(Action test)
         {
@@ -93,7 +93,7 @@ namespace PriviRex.Tests
                 if (text != null && closed.Add(form))
                 {
                     string message = ((string)text.GetValue(form)).Trim();
-                    BeforeClose?.Invoke(message);
+                    BeforeClose?.Invoke();
                     Messages.Add(message);
                     form.Close();
                 }
