@@ -20,7 +20,6 @@ namespace PriviRex
 
         public bool EnabledText
         {
-            get { return PrinterName_u.Enabled; }
             set { PrinterName_u.Enabled = value; }
         }
 
