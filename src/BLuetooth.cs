@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Management;
 using System.Threading;
 using System.Threading.Tasks;
@@ -127,7 +128,7 @@ namespace PriviRex
                                 string DeviName = device.DeviceName;
                                 // The same name is listed only once, even when several devices
                                 // share it.
-                                if (listView1.FindItemWithText(DeviName) == null)
+                                if (listView1.Items.Cast<ListViewItem>().All(item => item.Text != DeviName))
                                 {
                                     listView1.Items.Add(DeviName);
                                 }
@@ -144,18 +145,23 @@ namespace PriviRex
 
         /// <summary>
         /// Discovery runs on a worker thread so the UI can update while it waits; the client is
-        /// closed only after discovery returns.
+        /// closed once discovery returns or fails.
         /// </summary>
         public async Task<InTheHand.Net.Sockets.BluetoothDeviceInfo[]> SearchDevicesAsync()
         {
             InTheHand.Net.Sockets.BluetoothClient bluetoothClient = new InTheHand.Net.Sockets.BluetoothClient();
-
-            InTheHand.Net.Sockets.BluetoothDeviceInfo[] devices = await Task.Run(() =>
+            try
             {
-                return bluetoothClient.DiscoverDevices();
-            });
-            bluetoothClient.Close();
-            return devices;
+                InTheHand.Net.Sockets.BluetoothDeviceInfo[] devices = await Task.Run(() =>
+                {
+                    return bluetoothClient.DiscoverDevices();
+                });
+                return devices;
+            }
+            finally
+            {
+                bluetoothClient.Close();
+            }
         }
 
         /// <summary>
@@ -223,9 +229,9 @@ namespace PriviRex
                 string[] subkeys = CheckDisplay.GetSubKeyNames();
                 foreach (string subkey in subkeys)
                 {
-                    // Throws if any subkey lacks the "#\Device Parameters" path or the
-                    // FriendlyName value.
-                    string tempvalue = CheckDisplay.OpenSubKey(subkey).OpenSubKey("#").OpenSubKey("Device Parameters").GetValue("FriendlyName").ToString();
+                    // A subkey without the "#\Device Parameters" path or the FriendlyName value
+                    // matches no name.
+                    string tempvalue = CheckDisplay.OpenSubKey(subkey).OpenSubKey("#")?.OpenSubKey("Device Parameters")?.GetValue("FriendlyName")?.ToString();
                     if (tempname == tempvalue)
                     {
                         returnvalue = false;
@@ -250,6 +256,8 @@ namespace PriviRex
                 }
 
             }
+            CheckDisplay?.Close();
+            CheckbluetoothKey?.Close();
             return returnvalue;
         }
         private void progressBar1_Click(object sender, EventArgs e)
@@ -314,6 +322,7 @@ namespace PriviRex
         {
             string Reg = @"SYSTEM\ControlSet001\Enum\BTHENUM\{00001101-0000-1000-8000-00805f9b34fb}_VID&000205ac_PID&0239";
             RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Reg);
+            DeviceName_i = string.Empty;
             if (Key != null)
             {
                 string[] subkeys = Key.GetSubKeyNames();
@@ -321,9 +330,9 @@ namespace PriviRex
                 {
                     RegistryKey subkey1 = Key.OpenSubKey(subkey);
                     RegistryKey subkey2 = subkey1.OpenSubKey("Device Parameters");
-                    // Throws if a matching subkey lacks Device Parameters or the
-                    // Bluetooth_UniqueID value.
-                    if (subkey2.GetValue("Bluetooth_UniqueID").ToString().Contains(Address.ToString()))
+                    // A subkey without Device Parameters or the Bluetooth_UniqueID value matches no
+                    // address.
+                    if ((subkey2?.GetValue("Bluetooth_UniqueID")?.ToString() ?? "").Contains(Address.ToString()))
                     {
 
                         object ComPort = subkey2.GetValue("PortName");
@@ -339,8 +348,8 @@ namespace PriviRex
                         {
                             DriverName_i = "POS-80 11.2.0.0";
                         }
-                        // ComPort_i and DeviceName_i are only set when a match is found here, so
-                        // ForInstallButton refuses to install until then.
+                        // DeviceName_i is cleared above and set only when a match is found here, so
+                        // ForInstallButton refuses to install a device without a port.
                         ComPort_i = ComPort.ToString();
                         parentForm.AddItemToListBox("Paired");
 
@@ -397,7 +406,7 @@ namespace PriviRex
 
         /// <summary>
         /// Installs the printer through printui with the stored name, port and driver and returns
-        /// true once the process has started.
+        /// true when printui succeeded.
         /// </summary>
         public bool ForInstallButton()
         {
@@ -421,10 +430,17 @@ namespace PriviRex
                     Process proc = new System.Diagnostics.Process();
                     proc.StartInfo = processInfo;
                     proc.Start();
-                    // The message is shown as soon as the process starts; the exit code is never
-                    // read.
-                    MessageBox.Show("Printer successfully Installed and Configured ", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    returnvalue = true;
+                    proc.WaitForExit();
+                    returnvalue = proc.ExitCode == 0;
+                    proc.Dispose();
+                    if (returnvalue)
+                    {
+                        MessageBox.Show("Printer successfully Installed and Configured ", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    else
+                    {
+                        MessageBox.Show("Printer not Installed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
                 else
                 {
@@ -448,14 +464,14 @@ namespace PriviRex
         }
 
         /// <summary>
-        /// Throws if nothing is selected, because SelectedItems[0] is read without a count check.
+        /// Does nothing when no printer is selected.
         /// </summary>
         private void Paire_button_Click(object sender, EventArgs e)
         {
             foreach (InTheHand.Net.Sockets.BluetoothDeviceInfo Bluetooth in _bluetoothDevices)
             {
                 string Selectedbluetooth = Bluetooth.DeviceName.ToString();
-                if (listView1.SelectedItems[0].Text == Selectedbluetooth)
+                if (listView1.SelectedItems.Count > 0 && listView1.SelectedItems[0].Text == Selectedbluetooth)
 
                 {
                     InTheHand.Net.BluetoothAddress bab = Bluetooth.DeviceAddress;

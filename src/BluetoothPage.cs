@@ -7,6 +7,7 @@ namespace PriviRex
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
+    using System.Linq;
     using System.Windows.Forms;
 
     public partial class BluetoothPage : Form
@@ -53,11 +54,17 @@ namespace PriviRex
         public async System.Threading.Tasks.Task<BluetoothDeviceInfo[]> SearchDevicesAsync()
         {
             var Tasks = new BluetoothClient();
-            // DiscoverDevices blocks until the inquiry ends, so it runs on the thread pool. After
-            // the await, execution resumes on the UI thread, so DeviceCall can touch controls.
-            var result = await System.Threading.Tasks.Task.Run(() => Tasks.DiscoverDevices());
-            Tasks.Close();
-            return result;
+            try
+            {
+                // DiscoverDevices blocks until the inquiry ends, so it runs on the thread pool. After
+                // the await, execution resumes on the UI thread, so DeviceCall can touch controls.
+                var result = await System.Threading.Tasks.Task.Run(() => Tasks.DiscoverDevices());
+                return result;
+            }
+            finally
+            {
+                Tasks.Close();
+            }
         }
 
         /// <summary>
@@ -71,8 +78,8 @@ namespace PriviRex
             {
                 string ComboboxIteam = listView1.SelectedItems[0].Text;
                 
-                   // Each subkey here must hold "#\Device Parameters" with a FriendlyName value. A
-                   // subkey without them stops the loop with an exception.
+                   // A subkey without "#\Device Parameters" or its FriendlyName value matches no
+                   // name.
                    RegistryKey Reg64PairedDevices =
                     Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\DeviceClasses\\" +
                                                      "{00f40965-e89d-4487-9890-87c3abb211f4}");
@@ -81,8 +88,8 @@ namespace PriviRex
                 {
                     RegistryKey tmp1 = Reg64PairedDevices.OpenSubKey(regKey);
                     RegistryKey tmp2 = tmp1.OpenSubKey("#");
-                    RegistryKey tmp3 = tmp2.OpenSubKey("Device Parameters");
-                    string FriendlyName = tmp3.GetValue("FriendlyName").ToString();
+                    RegistryKey tmp3 = tmp2?.OpenSubKey("Device Parameters");
+                    string FriendlyName = tmp3?.GetValue("FriendlyName")?.ToString();
                     // Matching is by exact display name, not by address. Two devices with the same
                     // name count as one.
                     if (ComboboxIteam == FriendlyName)
@@ -175,7 +182,7 @@ namespace PriviRex
                             string devicename = device.DeviceName;
                             // This skips a name that is already listed, so repeated scans do not
                             // add the same row twice.
-                            if (listView1.FindItemWithText(devicename) == null)
+                            if (listView1.Items.Cast<ListViewItem>().All(item => item.Text != devicename))
                             {
                                 listView1.Items.Add(devicename);
                             }
@@ -243,11 +250,19 @@ namespace PriviRex
                             proc.StartInfo.Arguments = commanddata + '"' + DeviceNameData.Replace("\"", "") + "\" /f "
                                                        + Environment.ExpandEnvironmentVariables("%windir%\\inf\\ntprint.inf")
                                                        + " /r " + '"' + PortNum + ":" + '"' + " /m " + '"' + DriverName + '"';
-                            proc.Start();
                             proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                            // This shows as soon as the process starts. The result of rundll32 is
-                            // not checked.
-                            MessageBox.Show("Device successfully Added", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            proc.Start();
+                            proc.WaitForExit();
+                            bool added = proc.ExitCode == 0;
+                            proc.Dispose();
+                            if (added)
+                            {
+                                MessageBox.Show("Device successfully Added", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            }
+                            else
+                            {
+                                MessageBox.Show("Device not Added", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                         else
                         {
@@ -283,14 +298,18 @@ namespace PriviRex
             {
                 RegistryKey tmp1 = Reg64PairedDevices.OpenSubKey(subKey);
                 RegistryKey tmp2 = tmp1.OpenSubKey("#");
-                RegistryKey tmp3 = tmp2.OpenSubKey("Device Parameters");
-                string FriendlyNamePaired = tmp3.GetValue("FriendlyName").ToString();
+                RegistryKey tmp3 = tmp2?.OpenSubKey("Device Parameters");
+                string FriendlyNamePaired = tmp3?.GetValue("FriendlyName")?.ToString();
+                tmp3?.Close();
+                tmp2?.Close();
+                tmp1.Close();
                 if (NameBluetooth == FriendlyNamePaired)
                 {
                     DeviceNotice = false;
                     break;
                 }
             }
+            Reg64PairedDevices.Close();
             return DeviceNotice;
         }
 
@@ -359,7 +378,7 @@ namespace PriviRex
                             {
                                 RegistryKey tmp1 = Reg64PairedDevices.OpenSubKey(subkey);
                                 RegistryKey tmp2 = tmp1.OpenSubKey("Device Parameters");
-                                string BTFindName = tmp2.GetValue("Bluetooth_UniqueID").ToString();
+                                string BTFindName = tmp2?.GetValue("Bluetooth_UniqueID")?.ToString() ?? "";
                                 // Every matching subkey adds its own block of four lines, so one
                                 // device with several port entries is listed more than once.
                                 if (BTFindName.Contains(Address.ToString()))
@@ -373,7 +392,10 @@ namespace PriviRex
                                     listBox1.Items.Add("MacAddress: " + Address);
                                     listBox1.Items.Add("Port: " + PortValue);
                                 }
+                                tmp2?.Close();
+                                tmp1.Close();
                             }
+                            Reg64PairedDevices.Close();
                         }
 
                     }

@@ -15,6 +15,7 @@ namespace PriviRex.Tests
     public class BluetoothTests : IDisposable
     {
         private const string Printer = "0012F3A1B2C3", OtherPin = "0012F3A1B2C4";
+        private const string Paired = @"SYSTEM\CurrentControlSet\Control\DeviceClasses\{00f40965-e89d-4487-9890-87c3abb211f4}\";
 
         public BluetoothTests()
         {
@@ -29,14 +30,17 @@ namespace PriviRex.Tests
             });
             Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", file);
             Dispose();
+            // Another device's entry, without "#\Device Parameters".
+            Registry.LocalMachine.CreateSubKey(Paired + "OtherDevice").Close();
             Ui.InstallDriver();
         }
 
         public void Dispose()
         {
+            Registry.LocalMachine.DeleteSubKeyTree(Paired + "OtherDevice", false);
             foreach (string key in new[]
             {
-                @"SYSTEM\CurrentControlSet\Control\DeviceClasses\{00f40965-e89d-4487-9890-87c3abb211f4}\",
+                Paired,
                 @"SYSTEM\ControlSet001\Enum\BTHENUM\{00001101-0000-1000-8000-00805f9b34fb}_VID&000205ac_PID&0239\",
             })
             {
@@ -95,6 +99,8 @@ namespace PriviRex.Tests
                 Choose(panel.MyListView, "BTP-80X");
                 Assert.Equal("Printer Not Paired", page.Lines()[0]);
                 Assert.False(page.Get<Button>("Nextbutton").Enabled);
+                panel.MyListView.SelectedItems.Clear();
+                panel.Get<Button>("Pair_button").PerformClick();
 
                 Pair(panel, "BTP-80X");
                 Assert.Equal(new[] { "Please check system notification" }, Ui.Messages);
@@ -133,6 +139,22 @@ namespace PriviRex.Tests
                 Assert.Equal(new[] { "Please Enter Valid Device Name" }, Ui.Messages);
 
                 Pair(panel, "BTP-80X");
+                Ui.Messages.Clear();
+                // Paired, but with no COM port.
+                using (RegistryKey paired = Registry.LocalMachine.CreateSubKey(Paired + OtherPin + @"\#\Device Parameters"))
+                {
+                    paired.SetValue("FriendlyName", "BTp-58");
+                }
+                Choose(panel.MyListView, "BTp-58");
+                page.Get<Button>("Nextbutton").PerformClick();
+                // Windows refuses a printer name with a comma.
+                panel.PrinterName = "Calsavel, Premium_BT";
+                Choose(panel.MyListView, "BTP-80X");
+                page.Get<Button>("Nextbutton").PerformClick();
+                Assert.Equal(new[] { "Please Enter Valid Device Name", "Printer not Installed" }, Ui.Messages);
+
+                panel.PrinterName = "Calsavel Premium_BT";
+                Choose(panel.MyListView, "BTP-80X");
                 Ui.Messages.Clear();
                 Ui.BeforeClose = () => Print.WaitForQueue("Calsavel Premium_BT");
                 page.Get<Button>("Nextbutton").PerformClick();
@@ -179,6 +201,10 @@ namespace PriviRex.Tests
                     setup.Get<Button>("Setbutton").PerformClick();
                     Print.AssertQueue("Till " + radio, "COM3:", driver);
                 }
+                Ui.BeforeClose = null;
+                setup.Get<TextBox>("DeviceName").Text = "Till, 2";
+                setup.Get<Button>("Setbutton").PerformClick();
+                Assert.Equal("Device not Added", Ui.Messages.Last());
                 setup.Get<Button>("button3").PerformClick();
                 Assert.True(setup.IsDisposed);
             });
