@@ -72,6 +72,7 @@ namespace PriviRex
         public void ForInstallClick()
         {
             DeviceName = DeviceNamebox1.Text;
+            PrinterInstalled = false;
             if (DeviceNamebox1.Text != "")
             {
                 if (tx1.Text == "" || tx2.Text == "" || tx3.Text == "" || tx4.Text == "")
@@ -90,6 +91,7 @@ namespace PriviRex
                     process_port.StartInfo.Arguments = "/c" + driverName_mm + "-a -r " + data_IP + " -h " + "  " + data_IP + " -o raw -n 9100";
                     process_port.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     process_port.Start();
+                    process_port.WaitForExit();
 
                     // Double quotes are stripped so the name stays a single quoted argument in the
                     // printui command line.
@@ -103,11 +105,20 @@ namespace PriviRex
                     process_driver.StartInfo.Arguments = "/c " + driverName_m + "\"" + safeDeviceName + "\"" + " /f %windir%\\inf\\ntprint.inf /r " + "\"" + data_IP + "\"" + " /m \"POS-80 11.2.0.0\"";
                     process_driver.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     process_driver.Start();
+                    process_driver.WaitForExit();
 
-                    // Process.Start returns once each command is launched, without waiting for it
-                    // to finish, and neither exit code is read.
-                    PrinterInstalled = true;
-                    MessageBox.Show("Printer successfully Installed and Configured", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    // The printer counts as installed only when both commands succeeded.
+                    PrinterInstalled = process_port.ExitCode == 0 && process_driver.ExitCode == 0;
+                    process_port.Dispose();
+                    process_driver.Dispose();
+                    if (PrinterInstalled)
+                    {
+                        MessageBox.Show("Printer successfully Installed and Configured", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    else
+                    {
+                        MessageBox.Show("Printer not Installed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
             }
             else
@@ -127,21 +138,21 @@ namespace PriviRex
         }
 
         /// <summary>
-        /// Values above 255 clear the box and warn. A third digit moves focus to tx2, so "192"
-        /// jumps on without Tab.
+        /// Values above 255, and text that is not a number, clear the box and warn. A third digit
+        /// moves focus to tx2, so "192" jumps on without Tab.
         /// </summary>
         private void tx1_TextChanged(object sender, EventArgs e)
         {
             data_IP1 = tx1.Text;
             if (data_IP1 == ".")
             {
-                dotIndex1 = tx3.Text.IndexOf('.');
+                dotIndex1 = tx1.Text.IndexOf('.');
                 selectionStart1 = tx1.SelectionStart;
                 selectionEnd1 = selectionStart1 + tx1.SelectionLength;
             }
             if (data_IP1 != "")
             {
-                if (int.Parse(data_IP1) > 255)
+                if (!int.TryParse(data_IP1, out int octet1) || octet1 > 255)
                 {
                     tx1.Clear();
                     MessageBox.Show("Please enter the value  less than  or equalto  255", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -201,13 +212,13 @@ namespace PriviRex
 
             if (data_IP2 == ".")
             {
-                dotIndex2 = tx1.Text.IndexOf('.');
+                dotIndex2 = tx2.Text.IndexOf('.');
                 selectionStart2 = tx2.SelectionStart;
                 selectionEnd2 = selectionStart2 + tx2.SelectionLength;
             }
             if (data_IP2 != "")
             {
-                if (int.Parse(data_IP2) > 255)
+                if (!int.TryParse(data_IP2, out int octet2) || octet2 > 255)
                 {
                     tx2.Clear();
                     MessageBox.Show("Please enter the value  less than  or equalto  255", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -266,7 +277,7 @@ namespace PriviRex
             }
             if (data_IP4 != "")
             {
-                if (int.Parse(data_IP4) > 255)
+                if (!int.TryParse(data_IP4, out int octet4) || octet4 > 255)
                 {
                     tx4.Clear();
                     MessageBox.Show("Please enter the value  less than  or equalto  255", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -330,7 +341,7 @@ namespace PriviRex
             }
             if (data_IP3 != "")
             {
-                if (int.Parse(data_IP3) > 255)
+                if (!int.TryParse(data_IP3, out int octet3) || octet3 > 255)
                 {
                     tx3.Clear();
                     MessageBox.Show("Please enter the value  less than  or equalto  255", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -388,8 +399,7 @@ namespace PriviRex
             return DeviceName;
         }
         /// <summary>
-        /// True after any ForInstallClick call that got past validation, and never reset to false
-        /// afterwards.
+        /// True when the last ForInstallClick call installed the printer.
         /// </summary>
         public bool CheckPrinterInstalled()
         {

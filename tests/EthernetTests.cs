@@ -50,6 +50,11 @@ namespace PriviRex.Tests
                 Assert.Equal("Please enter the value  less than  or equalto  255", Ui.Messages[0]);
                 Type(page, "127.0.0.1x");
                 Assert.Equal(new[] { "127", "0", "0", "1" }, Octets(page));
+
+                // A whole address pasted into one box.
+                page.Get<TextBox>("tx2").Text = "192.168.1.10";
+                Assert.Equal(new[] { "127", "", "0", "1" }, Octets(page));
+                Assert.Equal(2, Ui.Messages.Count);
             });
         }
 
@@ -69,14 +74,23 @@ namespace PriviRex.Tests
                 Type(page, ".1");
                 page.EthernetPrinterName = "";
                 main.Get<Button>("Nextbutton").PerformClick();
-                Assert.Equal(new[] { "Enter Valid IP", "Enter Valid Device Name" }, Ui.Messages);
+                // Windows refuses a printer name with a comma.
+                page.EthernetPrinterName = "Calsavel, Premium_Ethernet";
+                main.Get<Button>("Nextbutton").PerformClick();
+                Assert.Equal(new[] { "Enter Valid IP", "Enter Valid Device Name", "Printer not Installed" }, Ui.Messages);
 
                 page.EthernetPrinterName = "Calsavel Premium_Ethernet";
                 Ui.BeforeClose = () => Print.WaitForQueue("Calsavel Premium_Ethernet");
                 main.Get<Button>("Nextbutton").PerformClick();
                 Assert.Equal("Printer successfully Installed and Configured", Ui.Messages.Last());
+
+                // The next model's attempt that stops at the address prints no test page.
+                main.Select("Calsavel ULTRA Premium");
+                page.Get<TextBox>("tx4").Text = "";
+                main.Get<Button>("Nextbutton").PerformClick();
+                Assert.Equal("Enter Valid IP", Ui.Messages.Last());
             });
-            Assert.Equal(new[] { "127.0.0.1 127.0.0.1 raw 9100" }, File.ReadAllLines(ports));
+            Assert.Equal(new[] { "127.0.0.1 127.0.0.1 raw 9100", "127.0.0.1 127.0.0.1 raw 9100" }, File.ReadAllLines(ports));
             Print.AssertQueue("Calsavel Premium_Ethernet", "127.0.0.1", "POS-80 11.2.0.0");
             Print.AssertPage("127.0.0.1", "Calsavel Premium_Ethernet", "Interface Type : Ethernet");
         }
