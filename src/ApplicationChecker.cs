@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
@@ -46,15 +48,27 @@ namespace PriviRex
                     // running after the wait.
                     foreach (Process process in processes)
                     {
-                        // Close or take any action on the running application
-                        process.CloseMainWindow();
-                        process.WaitForExit(5000); // Wait for 5 seconds for the process to exit
-
-                        // If the process hasn't exited, force terminate it
-                        if (!process.HasExited)
+                        try
                         {
-                            process.Kill();
+                            // Close or take any action on the running application
+                            process.CloseMainWindow();
+                            process.WaitForExit(5000); // Wait for 5 seconds for the process to exit
+
+                            // If the process hasn't exited, force terminate it
+                            if (!process.HasExited)
+                            {
+                                process.Kill();
+                            }
                         }
+                        catch (InvalidOperationException)
+                        {
+                            // The process ended between the checks, so nothing is left to close.
+                        }
+                        catch (Win32Exception)
+                        {
+                            // The process belongs to another user and cannot be closed from here.
+                        }
+                        process.Dispose();
                     }
                 }
 

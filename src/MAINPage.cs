@@ -104,13 +104,21 @@ namespace PriviRex
                 // The device name, port and driver are each wrapped in double quotes so that names
                 // with spaces, such as "Calsavel Premium_USB", reach printui as single arguments.
                 runcmd_1.StartInfo.Arguments = @"/c " + cmdfilename_1 + '"' + USBDeviceName_v + '"' + " /f %windir%\\inf\\ntprint.inf /r " + '"' + USBPortName_v + '"' + " /m " + '"' + USBDriverName_v + '"';
-                runcmd_1.Start();
-                // The window style is set after Start, so it has no effect on the process already
-                // launched.
                 runcmd_1.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                runcmd_1.Start();
+                runcmd_1.WaitForExit();
+                bool installed = runcmd_1.ExitCode == 0;
+                runcmd_1.Dispose();
 
-                MessageBox.Show("Printer successfully Installed and Configured ", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                PrintMethod(USBDeviceName_v);
+                if (installed)
+                {
+                    MessageBox.Show("Printer successfully Installed and Configured ", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    PrintMethod(USBDeviceName_v);
+                }
+                else
+                {
+                    MessageBox.Show("Printer not Installed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
             if (InterfaceType_Select.SelectedItem.ToString() == "Bluetooth")
             {
@@ -172,6 +180,12 @@ namespace PriviRex
                     // The form waits here until the driver installer exits, so the UI stays
                     // blocked for the whole installation.
                     p.WaitForExit();
+                    // An installer that fails or is cancelled ends with an error code, which the
+                    // catch below reports.
+                    if (p.ExitCode != 0)
+                    {
+                        throw new Exception("the installer ended with code " + p.ExitCode);
+                    }
                 }
 
                 MessageBox.Show("Printer Driver installed successfully.", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -195,19 +209,18 @@ namespace PriviRex
                 // both commands are started without waiting for them.
                 runcmd.StartInfo.Arguments = "/c pnputil -i -a pos80.inf";
                 runcmd.StartInfo.UseShellExecute = true;
-                runcmd.Start();
                 runcmd.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                runcmd.Start();
+                runcmd.Dispose();
 
 
                 runcmd_1.StartInfo.FileName = cmdPath;
                 runcmd_1.StartInfo.WorkingDirectory = @"C:\POS Printer Driver V11.2.0.0";
                 runcmd_1.StartInfo.Arguments = "/c pnputil -i -a pos58.inf";
-                // This line sets UseShellExecute on the first process again, not on runcmd_1.
-                runcmd.StartInfo.UseShellExecute = true;
+                runcmd_1.StartInfo.UseShellExecute = true;
+                runcmd_1.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 runcmd_1.Start();
-
-                // This line sets the window style of the first process, not of runcmd_1.
-                runcmd.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                runcmd_1.Dispose();
 
                 Install_button.Enabled = false;
             }
@@ -402,9 +415,9 @@ namespace PriviRex
                                                 {
 
                                                     // Only a USB entity whose Caption is exactly "No
-                                                    // Printer Attached" supplies the port; any other
-                                                    // caption leaves the port fields as they were from
-                                                    // an earlier selection.
+                                                    // Printer Attached" supplies the port; with any
+                                                    // other caption HandleSelectedNode leaves the port
+                                                    // fields empty.
                                                     if (data.Value.ToString() == "No Printer Attached")
                                                     {
                                                         foreach (PropertyData data1 in device.Properties)
@@ -804,6 +817,8 @@ namespace PriviRex
             if (InterfaceType_Select.SelectedItem.ToString() == "USB")
             {
                 listBox1.Items.Clear();
+                // Only the printer detected for this selection supplies the port and driver.
+                USBPortName_v = USBDriverName_v = string.Empty;
                 if (Modelnamelist_i.SelectedNode.Parent != null)
                 {
                     string parentNodeText = Modelnamelist_i.SelectedNode.Parent.Text;
@@ -1225,8 +1240,9 @@ namespace PriviRex
 
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_USBControllerDevice");
-                foreach (ManagementObject device in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_USBControllerDevice"))
+                using (ManagementObjectCollection devices = searcher.Get())
+                foreach (ManagementObject device in devices)
                 {
                     string deviceId = device["Dependent"].ToString();
                     // Matching is a plain substring test on the Dependent path, so the IDs must be

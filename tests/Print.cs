@@ -16,7 +16,7 @@ namespace PriviRex.Tests
             File.Delete(Port(port));
         }
 
-        private static bool Queued(string name)
+        public static bool Queued(string name)
         {
             var lpstat = Process.Start(new ProcessStartInfo("lpstat", "-p \"" + name + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             lpstat.WaitForExit();

@@ -84,18 +84,24 @@ namespace PriviRex.Tests
         }
 
         [Fact]
-        public void NoAttachedPrinterWarnsPrinterNotDetected()
+        public void NoAttachedPrinterWarnsPrinterNotDetectedAndInstallsNothing()
         {
             Ui.InstallDriver();
-            Attach(false);
+            Attach(true);
             Ui.Run(() =>
             {
                 MAINPage page = Ui.Main("Calsavel", "USB");
                 page.Select("Calsavel Regular");
+                Attach(false);
+                page.Select("Calsavel Premium");
                 Ui.Until(() => Ui.Messages.Count > 0);
                 Assert.Equal("Printer Not Detected", Ui.Messages[0]);
                 Assert.Contains("USBPort:Printer NOT Detected", page.Lines());
+
+                page.Get<Button>("Nextbutton").PerformClick();
+                Assert.Equal("Printer not Installed", Ui.Messages.Last());
             });
+            Assert.False(Print.Queued("Calsavel Premium_USB"));
         }
 
         [Fact]
