@@ -156,7 +156,6 @@ namespace PriviRex.Tests
                 panel.PrinterName = "Calsavel Premium_BT";
                 Choose(panel.MyListView, "BTP-80X");
                 Ui.Messages.Clear();
-                Ui.BeforeClose = () => Print.WaitForQueue("Calsavel Premium_BT");
                 page.Get<Button>("Nextbutton").PerformClick();
                 Assert.Equal(new[] { "Printer successfully Installed and Configured" }, Ui.Messages);
             });
@@ -197,11 +196,9 @@ namespace PriviRex.Tests
                 {
                     setup.Get<RadioButton>(radio).Checked = true;
                     setup.Get<TextBox>("DeviceName").Text = "Till " + radio;
-                    Ui.BeforeClose = () => Print.WaitForQueue("Till " + radio);
                     setup.Get<Button>("Setbutton").PerformClick();
                     Print.AssertQueue("Till " + radio, "COM3:", driver);
                 }
-                Ui.BeforeClose = null;
                 setup.Get<TextBox>("DeviceName").Text = "Till, 2";
                 setup.Get<Button>("Setbutton").PerformClick();
                 Assert.Equal("Device not Added", Ui.Messages.Last());

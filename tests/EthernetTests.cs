@@ -80,7 +80,6 @@ namespace PriviRex.Tests
                 Assert.Equal(new[] { "Enter Valid IP", "Enter Valid Device Name", "Printer not Installed" }, Ui.Messages);
 
                 page.EthernetPrinterName = "Calsavel Premium_Ethernet";
-                Ui.BeforeClose = () => Print.WaitForQueue("Calsavel Premium_Ethernet");
                 main.Get<Button>("Nextbutton").PerformClick();
                 Assert.Equal("Printer successfully Installed and Configured", Ui.Messages.Last());
 

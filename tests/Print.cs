@@ -23,14 +23,6 @@ namespace PriviRex.Tests
             return lpstat.ExitCode == 0;
         }
 
-        public static void WaitForQueue(string name)
-        {
-            for (int i = 0; i < 100 && !Queued(name); i++)
-            {
-                Thread.Sleep(100);
-            }
-        }
-
         public static void AssertQueue(string name, string port, string driver)
         {
             Assert.True(Queued(name));

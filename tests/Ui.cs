@@ -22,8 +22,6 @@ namespace PriviRex.Tests
         public static readonly string Machine = Environment.GetEnvironmentVariable("PRIVIREX_MACHINE") ?? "/var/lib/privirex";
         public static readonly string DriverFolder = Path.Combine(Machine, "C:", "POS Printer Driver V11.2.0.0");
         public static readonly List<string> Messages = new List<string>();
-        /// <summary>Called before a message box is closed.</summary>
-        public static Action BeforeClose;
 
         public static void Run(Action test)
         {
@@ -31,7 +29,6 @@ namespace PriviRex.Tests
             Environment.SetEnvironmentVariable("SystemRoot", @"C:\Windows");
             Environment.SetEnvironmentVariable("windir", @"C:\Windows");
             Messages.Clear();
-            BeforeClose = null;
             Exception error = null;
             var done = new ManualResetEventSlim();
             Work.Add(() =>
@@ -93,7 +90,6 @@ namespace PriviRex.Tests
                 if (text != null && closed.Add(form))
                 {
                     string message = ((string)text.GetValue(form)).Trim();
-                    BeforeClose?.Invoke();
                     Messages.Add(message);
                     form.Close();
                 }

@@ -114,7 +114,6 @@ namespace PriviRex.Tests
             {
                 MAINPage page = Ui.Main("Sampann", "USB");
                 page.Select("Sampann 1200");
-                Ui.BeforeClose = () => Print.WaitForQueue("Sampann 1200_USB");
                 page.Get<Button>("Nextbutton").PerformClick();
                 Assert.Equal(new[] { "Printer successfully Installed and Configured" }, Ui.Messages);
             });
